@@ -1,0 +1,5 @@
+public enum ELEMENT_TYPE
+{
+    typeText,
+    typeImage
+}
