@@ -98,6 +98,7 @@ public static class Program
             "newimage" => editing.BtnNewObjImagePressed,
             "image" => () => editing.CreateImageElementWithSprite(Sprite.Create(Texture(words), new Rect(0, 0, int.Parse(words[1]), int.Parse(words[2])), Vector2.zero), words.Length > 3),
             "photo" => () => editing.CreateImageElementWithTexture2D(words.Length > 1 ? Texture(words) : null),
+            "select" => () => editing.SetSelectedElement(editing.rootArtboard.GetChild(int.Parse(rest)).gameObject),
             "left" => editing.BtnTextAlignLeft,
             "center" => editing.BtnTextAlignCenter,
             "right" => editing.BtnTextAlignRight,

@@ -172,9 +172,10 @@ public class EditingHandler : SellaBex.UnityPersistentSingleton<EditingHandler>
     public void BtnDeleteSelectedPressed()
     {
         Messenger.Broadcast("ybs_OnDeselectElements");
-        // If nothing is selected this destroys rootArtboard itself, since that is the fallback
-        // value.
-        Destroy(lastSelectedElement);
+        if (lastSelectedElement != rootArtboard.gameObject)
+        {
+            Destroy(lastSelectedElement);
+        }
         lastSelectedElement = rootArtboard.gameObject;
 
         EnableArtboardEditor();
@@ -319,7 +320,19 @@ public class EditingHandler : SellaBex.UnityPersistentSingleton<EditingHandler>
 
     public void SetSelectedElement(GameObject _element)
     {
-
+        Messenger.Broadcast("ybs_OnDeselectElements");
+        lastSelectedElement = _element;
+        isElementSelected = true;
+        if (_element.GetComponent<Image>())
+        {
+            lastSelectedElementType = ELEMENT_TYPE.typeImage;
+            EnableImageEditor();
+        }
+        else
+        {
+            lastSelectedElementType = ELEMENT_TYPE.typeText;
+            EnableTextEditor();
+        }
     }
 
 
@@ -446,8 +459,8 @@ public class EditingHandler : SellaBex.UnityPersistentSingleton<EditingHandler>
 
     public void BtnSendFrontToSelectedPressed()
     {
-        // SetSiblingIndex clamps indices past the end, so the front-most element stays last.
-        int newIndex = lastSelectedElement.transform.GetSiblingIndex() >= rootArtboard.childCount ? rootArtboard.childCount : (lastSelectedElement.transform.GetSiblingIndex() + 1);
+        // The front-most element, at childCount - 1, stays there; otherwise it moves one step forward.
+        int newIndex = lastSelectedElement.transform.GetSiblingIndex() >= rootArtboard.childCount - 1 ? rootArtboard.childCount - 1 : (lastSelectedElement.transform.GetSiblingIndex() + 1);
         lastSelectedElement.transform.SetSiblingIndex(newIndex);
         Vector3 newZ = lastSelectedElement.transform.localPosition;
         newZ.z = -(newIndex + 1);

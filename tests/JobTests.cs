@@ -57,6 +57,15 @@ public class JobTests
     }
 
     [Fact]
+    public void SelectShowsItsEditorAndTheNextButtonActsOnIt()
+    {
+        string screen = Play("text", "image 2 2", "select 0", "left");
+        Shows(screen, "TextEditor", "Thought\" MiddleLeft Sans");
+        Hides(screen, "ImageEditor");
+        Shows(Do("photo 3 4", "select 1", "full"), "ImageEditor", "Image(Clone) 1080x1080 z-2");
+    }
+
+    [Fact]
     public void TextAlignsTakesTheKeyboardAndChangesFont()
     {
         Shows(Play("text", "left"), "Thought\" MiddleLeft");
@@ -80,7 +89,8 @@ public class JobTests
     public void BackAndFrontMoveOneLayerWithZFromTheIndex()
     {
         Shows(Play("text", "text", "quote Top", "back"), "z-2 \"Top\"");
-        Shows(Do("front"), "z-3 \"Top\"");
+        Shows(Do("front", "front"), "z-3 \"Top\"");
+        Shows(Do("select 0", "back"), "z-1 \"Your Thought\"");
     }
 
     [Fact]
@@ -91,6 +101,7 @@ public class JobTests
         Hides(screen, " Image(Clone)");
         Hides(Do("text", "clear"), " Text(Clone)");
         Hides(Do("text", "text", "load"), " Text(Clone)");
+        Shows(Do("delete", "text"), "Artboard", " Text(Clone)");
     }
 
     [Fact]
