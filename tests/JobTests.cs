@@ -22,8 +22,9 @@ public class JobTests
     [Fact]
     public void StartShowsTheArtboardEditorOnAnEmptyArtboard()
     {
-        Shows(Play(), "Artboard 1080x1080", "ArtboardEditor");
-        Hides(Play(), "Clone", "TextEditor");
+        string screen = Play();
+        Shows(screen, "Artboard 1080x1080", "ArtboardEditor");
+        Hides(screen, "Clone", "TextEditor");
         Assert.True(UIManager.Instance.isLoadingCompleted);
     }
 
